@@ -26,7 +26,7 @@ namespace evtetia.Bussines
             logger.Error(s);
         }
 
-        public string mysql = "Server=203.0.113.10;Database=dorvolix_wh;Uid=wh_user;Pwd=<password>;Charset=utf8;Convert Zero Datetime=True";
+        public string mysql = System.Configuration.ConfigurationManager.ConnectionStrings["mysql"].ConnectionString;
         
         public Configulations()
         {
