@@ -52,6 +52,7 @@ namespace evtetia.Bussines
             catch (Exception e)
             {
                 Logger_Error(e.ToString());
+                throw;
             }
             return dt;
         }
@@ -74,6 +75,7 @@ namespace evtetia.Bussines
             catch (Exception e)
             {
                 Logger_Error(e.ToString());
+                throw;
             }
             return dt;
         }

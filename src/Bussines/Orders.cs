@@ -206,7 +206,7 @@ namespace evtetia.Bussines
             ResultApi result = new ResultApi();
             try
             {
-                System.Data.DataTable dt = configs.GetDatatable(@"SELECT Sum(Pcs_Guide) as Pcs_Guide, Code FROM vt_orderguide_na0 WHERE Code ='" + Esc(code) + "' group by Code,id_location,PalletId");
+                System.Data.DataTable dt = configs.GetDatatable(@"SELECT Sum(Pcs_Guide) as Pcs_Guide, Code FROM vt_orderguide_na0 WHERE Code ='" + Esc(code) + "' AND ID_order = @OrderId group by Code,id_location,PalletId", new MySql.Data.MySqlClient.MySqlParameter("@OrderId", OrderId));
                 if (dt.Rows.Count > 0)
                 {
                     if (dt.Rows.Count > 1)
@@ -228,7 +228,7 @@ namespace evtetia.Bussines
                         {
                             result_pallet_code.luu_Pallet_ID = dtspalletid.Rows[0]["PalletId"].ToString();
                         }
-                        System.Data.DataTable dt2 = configs.GetDatatable(@"SELECT count(PCS) AS sPcs FROM tbl_history th WHERE th.Imp_Id='" + Esc(impid) + "' AND th.Code='" + Esc(code) + "' AND th.ID_Order= '" + Esc(OrderId) + "'");
+                        System.Data.DataTable dt2 = configs.GetDatatable(@"SELECT CAST(COALESCE(SUM(PCS), 0) AS SIGNED) AS sPcs FROM tbl_history th WHERE th.Imp_Id='" + Esc(impid) + "' AND th.Code='" + Esc(code) + "' AND th.ID_Order= '" + Esc(OrderId) + "'");
                         if (dt2.Rows.Count > 0)
                         {
                             result_pallet_code.sPcs = Convert.ToInt32(dt2.Rows[0]["sPcs"].ToString());
@@ -314,7 +314,7 @@ namespace evtetia.Bussines
             ResultApi result = new ResultApi();
             try
             {
-                System.Data.DataTable dt = configs.GetDatatable(@"SELECT count(PCS) AS sPcs FROM tbl_history th WHERE th.Imp_Id='" + Esc(impid) + "' AND th.Code='" + Esc(Code) + "' AND th.ID_Order= '" + Esc(OrderId) + "'");
+                System.Data.DataTable dt = configs.GetDatatable(@"SELECT CAST(COALESCE(SUM(PCS), 0) AS SIGNED) AS sPcs FROM tbl_history th WHERE th.Imp_Id='" + Esc(impid) + "' AND th.Code='" + Esc(Code) + "' AND th.ID_Order= '" + Esc(OrderId) + "'");
                 result.Data = dt;
                 result.Total = dt.Rows.Count;
                 result.status = 1;
@@ -414,7 +414,7 @@ namespace evtetia.Bussines
                 else
                 {
                     result.Total = 0;
-                    result.status = 1;
+                    result.status = 0;
                     result.error = "Lưu dữ liệu không thành công";
                     result.msg = "Lưu dữ liệu không thành công";
                 }
@@ -435,10 +435,9 @@ namespace evtetia.Bussines
             {
                string _sql_his = @" INSERT INTO tbl_history(PalletID, ID_Location, Code, PCS, PalletStatus, CreateUser, CreateDate, UpdateUser, UpdateDate, ID_Stock, Imp_Id, ID_Order, DateIn) SELECT ts.PalletID, ts.ID_Location, ts.Code, ts.PCS,'PICKING',ts.CreateUser,CURRENT_TIMESTAMP(),'" + Esc(UserId) +"', CURRENT_TIMESTAMP(),'"+ Esc(IDSTOCK) +"','"+ Esc(ImpId) +"','"+ Esc(OrderID) + "', ts.Datein FROM tbl_stock ts WHERE ts.ID_Stock = '" + Esc(IDSTOCK) + "'";
                configs.Logger_Info(_sql_his);
-               configs.Execute_cmd(_sql_his);
                 string _sql = @"CALL sp_PickingHangnguyenkien_android ( '" + Esc(UserId) + "','" + Esc(IDSTOCK) + "', '" + Esc(ImpId) + "', '" + Esc(OrderID) + "','" + Esc(Code) + "')";
                 configs.Logger_Info(_sql);
-                int g = configs.Execute_cmd(_sql);
+                int g = configs.Execute_cmd("START TRANSACTION;" + _sql_his + ";" + _sql + ";COMMIT;");
                 if (g != -1)
                 {
                     System.Data.DataTable dt = configs.GetDatatable(@"SELECT SUM(th.PCS) AS sPcs FROM tbl_history th WHERE th.ID_Stock ='" + Esc(IDSTOCK) + "' AND Imp_Id='" + Esc(ImpId) + "'");

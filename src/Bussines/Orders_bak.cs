@@ -165,8 +165,9 @@ namespace evtetia.Bussines
             ResultApi kq = new ResultApi();
             try
             {
-                System.Data.DataTable json_result = configs.GetDatatable("SELECT Sum(Pcs_Guide) as Pcs_Guide, Code FROM vt_orderguide WHERE Code =@code group by Code",
-                    new MySqlParameter("@code", code));
+                System.Data.DataTable json_result = configs.GetDatatable("SELECT Sum(Pcs_Guide) as Pcs_Guide, Code FROM vt_orderguide WHERE Code =@code AND ID_order =@OrderId group by Code",
+                    new MySqlParameter("@code", code),
+                    new MySqlParameter("@OrderId", OrderId));
 
                 if (json_result.Rows.Count > 0)
                 {
@@ -185,7 +186,7 @@ namespace evtetia.Bussines
                         {
                             ss.luu_Pallet_ID = json_resultLuu.Rows[0]["PalletId"].ToString();
 
-                            System.Data.DataTable json_code = configs.GetDatatable("SELECT count(PCS) AS sPcs FROM tbl_history th WHERE th.Imp_Id=@impid AND th.Code=@code AND th.ID_Order= @OrderId",
+                            System.Data.DataTable json_code = configs.GetDatatable("SELECT CAST(COALESCE(SUM(PCS), 0) AS SIGNED) AS sPcs FROM tbl_history th WHERE th.Imp_Id=@impid AND th.Code=@code AND th.ID_Order= @OrderId",
                                 new MySqlParameter("@impid", impid),
                                 new MySqlParameter("@code", code),
                                 new MySqlParameter("@OrderId", OrderId));
@@ -284,7 +285,7 @@ namespace evtetia.Bussines
             ResultApi kq = new ResultApi();
             try
             {
-                System.Data.DataTable json_result = configs.GetDatatable("SELECT count(PCS) AS sPcs FROM tbl_history th WHERE th.Imp_Id=@impid AND th.Code=@Code AND th.ID_Order= @OrderId",
+                System.Data.DataTable json_result = configs.GetDatatable("SELECT CAST(COALESCE(SUM(PCS), 0) AS SIGNED) AS sPcs FROM tbl_history th WHERE th.Imp_Id=@impid AND th.Code=@Code AND th.ID_Order= @OrderId",
                     new MySqlParameter("@impid", impid),
                     new MySqlParameter("@Code", Code),
                     new MySqlParameter("@OrderId", OrderId));
@@ -406,7 +407,7 @@ namespace evtetia.Bussines
                 else
                 {
                     kq.Total = 0;
-                    kq.status = Returncode.Success;
+                    kq.status = Returncode.Error;
                     kq.error = "Lưu dữ liệu không thành công";
                     kq.msg = "Lưu dữ liệu không thành công";
                 }
@@ -429,14 +430,9 @@ namespace evtetia.Bussines
                     "SELECT ts.PalletID, ts.ID_Location, ts.Code, ts.PCS,'PICKING',ts.CreateUser,CURRENT_TIMESTAMP(),@UserId, CURRENT_TIMESTAMP(),@IDSTOCK,@ImpId,@OrderID, ts.Datein" +
                     " FROM tbl_stock ts WHERE ts.ID_Stock = @IDSTOCK";
                 configs.Logger_Info(their);
-                configs.Execute_cmd(their,
-                    new MySqlParameter("@UserId", UserId),
-                    new MySqlParameter("@IDSTOCK", IDSTOCK),
-                    new MySqlParameter("@ImpId", ImpId),
-                    new MySqlParameter("@OrderID", OrderID));
                 string str = "CALL sp_PickingHangnguyenkien_android ( @UserId,@IDSTOCK, @ImpId, @OrderID,@Code)";
                 configs.Logger_Info(str);
-                int exec = configs.Execute_cmd(str,
+                int exec = configs.Execute_cmd("START TRANSACTION;" + their + ";" + str + ";COMMIT;",
                     new MySqlParameter("@UserId", UserId),
                     new MySqlParameter("@IDSTOCK", IDSTOCK),
                     new MySqlParameter("@ImpId", ImpId),

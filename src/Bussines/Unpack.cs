@@ -12,7 +12,7 @@ namespace evtetia.Bussines
             ResultApi kq = new ResultApi();
             try
             {
-                System.Data.DataTable json_result = configs.GetDatatable("SELECT COUNT(*) AS cC, PalletID,Code, PCS, ExistStatus,DateTimeCreate FROM tbl_pallet where PalletID = @PalletID and ExistStatus =1 and PenddingStatus =0",
+                System.Data.DataTable json_result = configs.GetDatatable("SELECT COUNT(*) AS cC, PalletID,Code, PCS, ExistStatus,DateTimeCreate FROM tbl_pallet where PalletID = @PalletID and ExistStatus =1 and PenddingStatus =0 GROUP BY PalletID, Code, PCS, ExistStatus, DateTimeCreate",
                     new MySqlParameter("@PalletID", PalletID));
 
                 if (json_result.Rows.Count > 0)

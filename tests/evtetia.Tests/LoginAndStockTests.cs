@@ -55,6 +55,7 @@ namespace evtetia.Tests
             Assert.Equal(1, (int)result["Data"][0]["cC"]);
             Assert.Equal("TL100", (string)result["Data"][0]["Code"]);
             Assert.Equal(7, (int)result["Data"][0]["PCS"]);
+            Assert.Equal(0, (int)Api.Get("unpack/SelectIntblPalletExistStatus?PalletID=T404")["Total"]);
         }
     }
 }

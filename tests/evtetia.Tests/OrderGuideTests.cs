@@ -12,10 +12,10 @@ namespace evtetia.Tests
                 "0968000101", "TG100", "0986000102", "TG12345678");
             Api.Sql("INSERT INTO tbl_orderguide VALUES (@p0, 9101, @p1, @p2, @p2, 3, 'NEW'), (@p0, 9101, @p3, @p4, @p4, 2, 'NEW')",
                 "TG-ORD", "TG100", "0968000101", "TG12345678", "0986000102");
-            // One code on two pallets of another order.
-            Api.Sql("INSERT INTO tbl_orderguide VALUES (@p0, 9101, @p1, @p2, @p2, 1, 'NEW'), (@p0, 9101, @p1, @p3, @p3, 1, 'NEW')",
-                "TG-ORD2", "TG300", "9900000102", "9900000103");
-            Api.Sql("INSERT INTO tbl_history(ID_Location, Code, PCS, PalletStatus, Imp_Id, ID_Order) VALUES (9101, @p0, 1, 'PICKING', @p1, @p2)",
+            // One code on two pallets of another order, which also holds this order's TG100 on another pallet.
+            Api.Sql("INSERT INTO tbl_orderguide VALUES (@p0, 9101, @p1, @p2, @p2, 1, 'NEW'), (@p0, 9101, @p1, @p3, @p3, 1, 'NEW'), (@p0, 9101, @p4, @p3, @p3, 1, 'NEW')",
+                "TG-ORD2", "TG300", "9900000102", "9900000103", "TG100");
+            Api.Sql("INSERT INTO tbl_history(ID_Location, Code, PCS, PalletStatus, Imp_Id, ID_Order) VALUES (9101, @p0, 2, 'PICKING', @p1, @p2)",
                 "TG100", "TG-IMP", "TG-ORD");
         }
 
@@ -35,7 +35,7 @@ namespace evtetia.Tests
 
             Assert.Equal(2, (int)info["Total"]);
             Assert.Equal("T-G01", (string)info["Data"][0]["Location"]);
-            Assert.Equal("1/3", (string)info["Data"][0]["Loading"]);
+            Assert.Equal("2/3", (string)info["Data"][0]["Loading"]);
             Assert.Equal("0/2", (string)info["Data"][1]["Loading"]);
             Assert.Equal(info["Data"].ToString(), guide.ToString());
         }
@@ -47,7 +47,7 @@ namespace evtetia.Tests
             var pcs = Api.Get("orders/GetPcs_Guide?order_id=TG-ORD");
 
             Assert.Equal(5, (int)total["PCS_guide"]);
-            Assert.Equal(1, (int)total["PCS_loaded"]);
+            Assert.Equal(2, (int)total["PCS_loaded"]);
             Assert.Equal("TG-IMP", (string)total["Imp_ID"]);
             Assert.Equal(5, (int)pcs["Data"][0]["sPcs"]);
         }
@@ -80,7 +80,7 @@ namespace evtetia.Tests
             Assert.Equal("3", (string)result["Pcs_Guide"]);
             Assert.Equal("5", (string)result["LuuPcs"]);
             Assert.Equal("0968000101", (string)result["luu_Pallet_ID"]);
-            Assert.Equal(1, (int)result["sPcs"]);
+            Assert.Equal(2, (int)result["sPcs"]);
         }
 
         [Fact]

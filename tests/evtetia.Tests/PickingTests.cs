@@ -82,21 +82,29 @@ namespace evtetia.Tests
         {
             var result = Api.Post("orders/Picking?IDSTOCK=" + Order + "&Code=TP100");
 
+            Assert.Equal(0, (int)result["status"]);
             Assert.Equal("Lưu dữ liệu không thành công", (string)result["msg"]);
             Assert.Equal(5, StockPcs(pieceStock));
             Assert.Equal(0, Loaded("TP100"));
+
+            // A code longer than the procedure takes: the history row is not kept without the stock change.
+            result = Api.Post("orders/Picking_nguyenkien?IDSTOCK=" + packageStock + Order + "&Code=" + new string('C', 31));
+
+            Assert.Equal(0, (int)result["status"]);
+            Assert.Equal(4, StockPcs(packageStock));
+            Assert.Equal(0, Api.Sql("SELECT COUNT(*) FROM tbl_history WHERE ID_Stock = @p0", packageStock));
         }
 
         [Fact]
-        public void Picked_counts_give_rows_and_pieces()
+        public void Picked_counts_sum_the_pieces()
         {
             Api.Sql("INSERT INTO tbl_history(ID_Location, Code, PCS, PalletStatus, Imp_Id, ID_Order) VALUES (9201, @p0, 1, 'PICKING', @p1, @p2), (9201, @p0, 2, 'PICKING', @p1, @p2)",
                 "TP100", "TP-IMP", "TP-ORD");
 
-            var rows = Api.Get("orders/SelectSumPcsGroupCode_GroupImp_id?impid=TP-IMP&Code=TP100&OrderId=TP-ORD");
+            var grouped = Api.Get("orders/SelectSumPcsGroupCode_GroupImp_id?impid=TP-IMP&Code=TP100&OrderId=TP-ORD");
             var pieces = Api.Get("orders/SelectSumPcsGroupCode_Imp_id?impid=TP-IMP&Code=TP100&OrderId=TP-ORD");
 
-            Assert.Equal(2, (int)rows["Data"][0]["sPcs"]);
+            Assert.Equal(3, (int)grouped["Data"][0]["sPcs"]);
             Assert.Equal(3, (int)pieces["Data"][0]["sPcs"]);
         }
 
