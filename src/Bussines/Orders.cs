@@ -43,19 +43,19 @@ namespace evtetia.Bussines
                     ls.Add(result_);
                     result.Data = ls;
                     result.Total = ls.Count;
-                    result.status = 1;
+                    result.status = Returncode.Success;
                 }
                 else
                 {
                     result.Total = 0;
-                    result.status = 1;
+                    result.status = Returncode.Success;
                 }
 
             }
             catch (Exception ex)
             {
                 result.error = ex.ToString();
-                result.status = 0;
+                result.status = Returncode.Error;
                 configs.Logger_Error(ex.ToString());
             }
             return result;
@@ -70,13 +70,13 @@ namespace evtetia.Bussines
                 {
                     result.Data = dt;
                     result.Total = dt.Rows.Count;
-                    result.status = 1;
+                    result.status = Returncode.Success;
                 }
             }
             catch (Exception ex)
             {
                 result.error = ex.ToString();
-                result.status = 0;
+                result.status = Returncode.Error;
                 configs.Logger_Error(ex.ToString());
             }
             return result;
@@ -95,14 +95,14 @@ namespace evtetia.Bussines
                     ls.Add(result_);
                     result.Data = ls;
                     result.Total = dt.Rows.Count;
-                    result.status = 1;
+                    result.status = Returncode.Success;
                 }
 
             }
             catch (Exception ex)
             {
                 result.error = ex.ToString();
-                result.status = 0;
+                result.status = Returncode.Error;
                 configs.Logger_Error(ex.ToString());
             }
             return result;
@@ -116,12 +116,12 @@ namespace evtetia.Bussines
                 System.Data.DataTable dt = configs.GetDatatable(@"SELECT Location,Code, concat(Loaded, '/', Pcs_Guide) as 'Loading',PalletID AS Pallet,Status FROM vt_orderguide_na0 where ID_order='" + Esc(order_id) + "'");
                 dtresult = dt;
                 result.Total = dt.Rows.Count;
-                result.status = 1;
+                result.status = Returncode.Success;
             }
             catch (Exception ex)
             {
                 result.error = ex.ToString();
-                result.status = 0;
+                result.status = Returncode.Error;
                 configs.Logger_Error(ex.ToString());
             }
             return dtresult;
@@ -189,14 +189,14 @@ namespace evtetia.Bussines
                     }
                     result.Data = result_pallet_code;
                     result.Total = dt.Rows.Count;
-                    result.status = 1;
+                    result.status = Returncode.Success;
                 }
 
             }
             catch (Exception ex)
             {
                 result.error = ex.ToString();
-                result.status = 0;
+                result.status = Returncode.Error;
                 configs.Logger_Error(ex.ToString());
             }
             return result;
@@ -240,14 +240,14 @@ namespace evtetia.Bussines
                     }
                     result.Data = result_pallet_code;
                     result.Total = dt.Rows.Count;
-                    result.status = 1;
+                    result.status = Returncode.Success;
                 }
 
             }
             catch (Exception ex)
             {
                 result.error = ex.ToString();
-                result.status = 0;
+                result.status = Returncode.Error;
                 configs.Logger_Error(ex.ToString());
             }
             return result;
@@ -279,14 +279,14 @@ namespace evtetia.Bussines
                     }
                     result.Data = result_pallet_code;
                     result.Total = dt.Rows.Count;
-                    result.status = 1;
+                    result.status = Returncode.Success;
                 }
 
             }
             catch (Exception ex)
             {
                 result.error = ex.ToString();
-                result.status = 0;
+                result.status = Returncode.Error;
                 configs.Logger_Error(ex.ToString());
             }
             return result;
@@ -299,12 +299,12 @@ namespace evtetia.Bussines
                 System.Data.DataTable dt = configs.GetDatatable(@"SELECT ID_Location FROM vt_orderguide_na0 where Location = '"+ Esc(location) +"'");
                 result.Data = dt;
                 result.Total = dt.Rows.Count;
-                result.status = 1;
+                result.status = Returncode.Success;
             }
             catch (Exception ex)
             {
                 result.error = ex.ToString();
-                result.status = 0;
+                result.status = Returncode.Error;
                 configs.Logger_Error(ex.ToString());
             }
             return result;
@@ -317,12 +317,12 @@ namespace evtetia.Bussines
                 System.Data.DataTable dt = configs.GetDatatable(@"SELECT CAST(COALESCE(SUM(PCS), 0) AS SIGNED) AS sPcs FROM tbl_history th WHERE th.Imp_Id='" + Esc(impid) + "' AND th.Code='" + Esc(Code) + "' AND th.ID_Order= '" + Esc(OrderId) + "'");
                 result.Data = dt;
                 result.Total = dt.Rows.Count;
-                result.status = 1;
+                result.status = Returncode.Success;
             }
             catch (Exception ex)
             {
                 result.error = ex.ToString();
-                result.status = 0;
+                result.status = Returncode.Error;
                 configs.Logger_Error(ex.ToString());
             }
             return result;
@@ -335,12 +335,12 @@ namespace evtetia.Bussines
                 System.Data.DataTable dt = configs.GetDatatable(@"SELECT SUM(PCS) AS sPcs, th.Code FROM tbl_history th WHERE th.Imp_Id='" + Esc(impid) + "' AND th.Code= '" + Esc(Code) + "' AND th.ID_Order= '" + Esc(OrderId) + "'");
                 result.Data = dt;
                 result.Total = dt.Rows.Count;
-                result.status = 1;
+                result.status = Returncode.Success;
             }
             catch (Exception ex)
             {
                 result.error = ex.ToString();
-                result.status = 0;
+                result.status = Returncode.Error;
                 configs.Logger_Error(ex.ToString());
             }
             return result;
@@ -358,7 +358,7 @@ namespace evtetia.Bussines
                     System.Data.DataTable dt = configs.GetDatatable(@"SELECT SUM(th.PCS) AS sPcs FROM tbl_history th WHERE th.ID_Stock ='" + Esc(IDSTOCK) + "' AND Imp_Id='" + Esc(ImpId) + "'");
                     result.Data = dt;
                     result.Total = dt.Rows.Count;
-                    result.status = 1;
+                    result.status = Returncode.Success;
                 }
                 else
                 {
@@ -371,7 +371,7 @@ namespace evtetia.Bussines
             catch (Exception ex)
             {
                 result.error = ex.ToString();
-                result.status = 0;
+                result.status = Returncode.Error;
                 configs.Logger_Error(ex.ToString());
             }
             return result;
@@ -402,19 +402,19 @@ namespace evtetia.Bussines
                         ls.Add(result_sPCS_Code);
                         result.Data = ls;
                         result.Total = dt.Rows.Count;
-                        result.status = 1;
+                        result.status = Returncode.Success;
                     }
                     else
                     {
                         result.Total = 0;
-                        result.status = 1;
+                        result.status = Returncode.Success;
                     }
 
                 }
                 else
                 {
                     result.Total = 0;
-                    result.status = 0;
+                    result.status = Returncode.Error;
                     result.error = "Lưu dữ liệu không thành công";
                     result.msg = "Lưu dữ liệu không thành công";
                 }
@@ -423,7 +423,7 @@ namespace evtetia.Bussines
             catch (Exception ex)
             {
                 result.error = ex.ToString();
-                result.status = 0;
+                result.status = Returncode.Error;
                 configs.Logger_Error(ex.ToString());
             }
             return result;
@@ -461,12 +461,12 @@ namespace evtetia.Bussines
                         ls.Add(result_sPCS_Code);
                         result.Data = ls;
                         result.Total = dt.Rows.Count;
-                        result.status = 1;
+                        result.status = Returncode.Success;
                     }
                     else
                     {
                         result.Total = 0;
-                        result.status = 1;
+                        result.status = Returncode.Success;
                     }
 
                 }
@@ -480,7 +480,7 @@ namespace evtetia.Bussines
             catch (Exception ex)
             {
                 result.error = ex.ToString();
-                result.status = 0;
+                result.status = Returncode.Error;
                 configs.Logger_Error(ex.ToString());
             }
             return result;
@@ -497,7 +497,7 @@ namespace evtetia.Bussines
                     System.Data.DataTable dt = configs.GetDatatable(@"SELECT Location,Code, Loaded ,Pcs_Guide as 'Guide',Status,PalletID AS Pallet FROM vt_orderguide_na0 where Pcs_Guide > Loaded and ID_order ='" + Esc(OrderID) + "'");
                     result.Data = dt;
                     result.Total = dt.Rows.Count;
-                    result.status = 1;
+                    result.status = Returncode.Success;
                 }
                 else
                 {
@@ -509,7 +509,7 @@ namespace evtetia.Bussines
             catch (Exception ex)
             {
                 result.error = ex.ToString();
-                result.status = 0;
+                result.status = Returncode.Error;
                 configs.Logger_Error(ex.ToString());
             }
             return result;
