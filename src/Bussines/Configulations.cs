@@ -151,10 +151,10 @@ namespace evtetia.Bussines
                     conn.Open();
                     MySqlCommand command = new MySqlCommand("sp_Picking_android", conn);
                     command.CommandType = System.Data.CommandType.StoredProcedure;
-                    command.Parameters.Add(new MySqlParameter("userid", (object)UserId));
-                    command.Parameters.Add(new MySqlParameter("idstock", (object)IDSTOCK));
-                    command.Parameters.Add(new MySqlParameter("impid", (object)ImpId));
-                    command.Parameters.Add(new MySqlParameter("orderid", (object)OrderID));
+                    command.Parameters.Add(new MySqlParameter("userid", UserId));
+                    command.Parameters.Add(new MySqlParameter("idstock", IDSTOCK));
+                    command.Parameters.Add(new MySqlParameter("impid", ImpId));
+                    command.Parameters.Add(new MySqlParameter("orderid", OrderID));
                     result = Convert.ToInt32(command.ExecuteScalar());
                 }
             }
@@ -178,10 +178,10 @@ namespace evtetia.Bussines
                     conn.Open();
                     MySqlCommand command = new MySqlCommand("sp_PickingHangnguyenkien_android", conn);
                     command.CommandType = System.Data.CommandType.StoredProcedure;
-                    command.Parameters.Add(new MySqlParameter("UserId", (object)UserId));
-                    command.Parameters.Add(new MySqlParameter("IDSTOCK", (object)IDSTOCK));
-                    command.Parameters.Add(new MySqlParameter("ImpId", (object)ImpId));
-                    command.Parameters.Add(new MySqlParameter("OrderID", (object)OrderID));
+                    command.Parameters.Add(new MySqlParameter("UserId", UserId));
+                    command.Parameters.Add(new MySqlParameter("IDSTOCK", IDSTOCK));
+                    command.Parameters.Add(new MySqlParameter("ImpId", ImpId));
+                    command.Parameters.Add(new MySqlParameter("OrderID", OrderID));
                     result = Convert.ToInt32(command.ExecuteScalar());
                 }
             }
@@ -205,8 +205,8 @@ namespace evtetia.Bussines
                     conn.Open();
                     MySqlCommand command = new MySqlCommand("sp_FinshPicking_android", conn);
                     command.CommandType = System.Data.CommandType.StoredProcedure;
-                    command.Parameters.Add(new MySqlParameter("UserId", (object)UserId));
-                    command.Parameters.Add(new MySqlParameter("IdOrder", (object)OrderID));
+                    command.Parameters.Add(new MySqlParameter("UserId", UserId));
+                    command.Parameters.Add(new MySqlParameter("IdOrder", OrderID));
                     result = Convert.ToInt32(command.ExecuteScalar());
                 }
             }
