@@ -11,7 +11,6 @@ namespace evtetia.Bussines
         public static ResultApi login_jalvotro(string user)
         {
             ResultApi kq = new ResultApi();
-            System.Data.DataTable json_result = new System.Data.DataTable();
             try
             {
                 string query = "SELECT ma_NV,user_Name,pass,FullName FROM dorvolix_wh.tbl_user WHERE right(Ma_NV,4)= @user limit 1";
