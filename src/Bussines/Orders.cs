@@ -22,13 +22,13 @@ namespace evtetia.Bussines
                 if (dt.Rows.Count > 0)
                 {
                     result_.Order_ID = order_id;
-                    List<string> lslocation = new List<string>();
+                    List<string> lscode = new List<string>();
 
                     foreach (System.Data.DataRow dr in dt.Rows)
                     {
-                        if (!lslocation.Contains(dr["Code"].ToString()))
+                        if (!lscode.Contains(dr["Code"].ToString()))
                         {
-                            lslocation.Add(dr["Code"].ToString());
+                            lscode.Add(dr["Code"].ToString());
                             string[] a = dr["Loading"].ToString().Split('/');
                             result_.PCS_guide += a[1] != "" ? Convert.ToInt32(a[1]) : 0;
                             result_.PCS_loaded += a[0] != "" ? Convert.ToInt32(a[0]) : 0;
@@ -352,8 +352,8 @@ namespace evtetia.Bussines
             {
                 string _sql = "UPDATE tbl_stock SET PCS = PCS-1, UpdateUser = '" + Esc(UserId) + "', UpdateDate=CURRENT_TIMESTAMP() WHERE ID_Stock ='" + Esc(IDSTOCK) + "';  INSERT INTO tbl_history(PalletID, ID_Location, Code, PCS, DateIn, PalletStatus, CreateUser, CreateDate, UpdateUser, UpdateDate, ID_Stock, Imp_Id, ID_Order) SELECT Note_PalletId, ID_Location, Code, 1, DateIn,'PICKING', CreateUser, CreateDate, UpdateUser, UpdateDate, ID_Stock,'" + Esc(ImpId) + "','" + Esc(OrderID) + "' FROM tbl_stock WHERE ID_Stock = '" + Esc(IDSTOCK) + "';";
 
-                int g = configs.Execute_cmd(_sql);
-                if (g != -1)
+                int exec = configs.Execute_cmd(_sql);
+                if (exec != -1)
                 {
                     System.Data.DataTable dt = configs.GetDatatable(@"SELECT SUM(th.PCS) AS sPcs FROM tbl_history th WHERE th.ID_Stock ='" + Esc(IDSTOCK) + "' AND Imp_Id='" + Esc(ImpId) + "'");
                     result.Data = dt;
@@ -383,8 +383,8 @@ namespace evtetia.Bussines
             {
                 string _sql = @"CALL sp_Picking_android ( '" + Esc(UserId) + "','" + Esc(IDSTOCK) + "', '" + Esc(ImpId) + "', '" + Esc(OrderID) + "','" + Esc(Code) + "')";
                 configs.Logger_Info(_sql);
-                int g = configs.Execute_cmd(_sql);
-                if (g != -1)
+                int exec = configs.Execute_cmd(_sql);
+                if (exec != -1)
                 {
                    System.Data.DataTable dt = configs.GetDatatable(@"SELECT SUM(PCS) AS sPcs, th.Code FROM tbl_history th WHERE th.Imp_Id='" + Esc(ImpId) + "' AND th.Code= '" + Esc(Code) + "' AND th.ID_Order= '" + Esc(OrderID) + "'");
                     if (dt.Rows.Count > 0)
@@ -437,8 +437,8 @@ namespace evtetia.Bussines
                configs.Logger_Info(_sql_his);
                 string _sql = @"CALL sp_PickingHangnguyenkien_android ( '" + Esc(UserId) + "','" + Esc(IDSTOCK) + "', '" + Esc(ImpId) + "', '" + Esc(OrderID) + "','" + Esc(Code) + "')";
                 configs.Logger_Info(_sql);
-                int g = configs.Execute_cmd("START TRANSACTION;" + _sql_his + ";" + _sql + ";COMMIT;");
-                if (g != -1)
+                int exec = configs.Execute_cmd("START TRANSACTION;" + _sql_his + ";" + _sql + ";COMMIT;");
+                if (exec != -1)
                 {
                     System.Data.DataTable dt = configs.GetDatatable(@"SELECT SUM(th.PCS) AS sPcs FROM tbl_history th WHERE th.ID_Stock ='" + Esc(IDSTOCK) + "' AND Imp_Id='" + Esc(ImpId) + "'");
                    
@@ -490,9 +490,9 @@ namespace evtetia.Bussines
             ResultApi result = new ResultApi();
             try
             {
-                int g = configs.Execute_cmd(@" CALL sp_FinishPicking_android ('" + Esc(UserId) + "','" + Esc(OrderID) + "');");
+                int exec = configs.Execute_cmd(@" CALL sp_FinishPicking_android ('" + Esc(UserId) + "','" + Esc(OrderID) + "');");
 
-                if (g != -1)
+                if (exec != -1)
                 {
                     System.Data.DataTable dt = configs.GetDatatable(@"SELECT Location,Code, Loaded ,Pcs_Guide as 'Guide',Status,PalletID AS Pallet FROM vt_orderguide_na0 where Pcs_Guide > Loaded and ID_order ='" + Esc(OrderID) + "'");
                     result.Data = dt;

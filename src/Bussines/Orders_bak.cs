@@ -426,13 +426,13 @@ namespace evtetia.Bussines
             ResultApi kq = new ResultApi();
             try
             {
-                string their = " INSERT INTO tbl_history(PalletID, ID_Location, Code, PCS, PalletStatus, CreateUser, CreateDate, UpdateUser, UpdateDate, ID_Stock, Imp_Id, ID_Order, DateIn) " +
+                string str_his = " INSERT INTO tbl_history(PalletID, ID_Location, Code, PCS, PalletStatus, CreateUser, CreateDate, UpdateUser, UpdateDate, ID_Stock, Imp_Id, ID_Order, DateIn) " +
                     "SELECT ts.PalletID, ts.ID_Location, ts.Code, ts.PCS,'PICKING',ts.CreateUser,CURRENT_TIMESTAMP(),@UserId, CURRENT_TIMESTAMP(),@IDSTOCK,@ImpId,@OrderID, ts.Datein" +
                     " FROM tbl_stock ts WHERE ts.ID_Stock = @IDSTOCK";
-                configs.Logger_Info(their);
+                configs.Logger_Info(str_his);
                 string str = "CALL sp_PickingHangnguyenkien_android ( @UserId,@IDSTOCK, @ImpId, @OrderID,@Code)";
                 configs.Logger_Info(str);
-                int exec = configs.Execute_cmd("START TRANSACTION;" + their + ";" + str + ";COMMIT;",
+                int exec = configs.Execute_cmd("START TRANSACTION;" + str_his + ";" + str + ";COMMIT;",
                     new MySqlParameter("@UserId", UserId),
                     new MySqlParameter("@IDSTOCK", IDSTOCK),
                     new MySqlParameter("@ImpId", ImpId),
